@@ -39,10 +39,9 @@ public static class Program
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string verb = words.FirstOrDefault() ?? "";
         float[] numbers = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : float.NaN).ToArray();
-        MethodInfo button = null;
-        MonoBehaviour script = verb == "click" && words.Length == 2
-            ? buttons.FirstOrDefault(b => (button = b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) != null)
-            : null;
+        var (script, button) = buttons
+            .Select(b => (b, words.Length == 2 ? b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) : null))
+            .FirstOrDefault(wired => wired.Item2 != null);
         if (verb != "click" && numbers.Any(float.IsNaN))
         {
             verb = "";
@@ -56,7 +55,7 @@ public static class Program
             case "f": Press(KeyCode.F); break;
             case "space": Press(KeyCode.Space); break;
             case "r": Press(KeyCode.R); break;
-            case "click" when script != null: Engine.Frame(() => button.Invoke(script, null)); break;
+            case "click" when button != null: Engine.Frame(() => button.Invoke(script, null)); break;
             case "heatmap" when numbers.Length >= 3: HeatMap(numbers); break;
             default:
                 Console.WriteLine("unknown command: " + command);
