@@ -189,15 +189,13 @@ public class cableRobotMovement : MonoBehaviour
                 {
                     if (Input.GetKeyDown(KeyCode.Space)) // jump!
                     {
-                        // Both jump checks are separate ifs, so standing over both layers applies
-                        // the impulse twice.
                         if (canJump == true)
                         {
                             rb.AddForce(new Vector3(0, jumpForce), ForceMode2D.Impulse);
                             playAudio.playSound(jump);
 
                         }
-                        if (canJump2 == true)
+                        else if (canJump2 == true)
                         {
                             rb.AddForce(new Vector3(0, jumpForce), ForceMode2D.Impulse);
                             playAudio.playSound(jump);

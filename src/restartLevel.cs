@@ -41,9 +41,11 @@ public class restartLevel : MonoBehaviour
             triggered = true;
         }
 
-        // A robot turning back on clears triggered, so a later stall starts a fresh countdown.
+        // A robot turning back on stops the countdown and clears triggered, so a later stall starts a
+        // fresh one.
         if (cableScript.isOn || solarScript.isOn)
         {
+            StopAllCoroutines();
             triggered = false;
         }
 

@@ -13,6 +13,9 @@ public class solarCollider : MonoBehaviour
     public Animator animHead;
     public Animator animBody;
 
+    // the sun areas the robot stands in, as they can overlap
+    public int sunAreas = 0;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -26,14 +29,11 @@ public class solarCollider : MonoBehaviour
         animHead = head1.GetComponent<Animator>();
     }
 
-    /// <summary>
-    /// Enter/exit pairing means overlapping two sun areas and leaving one clears working while
-    /// still inside the other.
-    /// </summary>
     void OnTriggerEnter2D(Collider2D collision)
     {
         if(collision.tag == "solarEnergy")
         {
+            sunAreas++;
             animHead.SetBool("deadBySun", false);
             sm.working = true;
         }
@@ -43,8 +43,9 @@ public class solarCollider : MonoBehaviour
     {
        if(collision.tag == "solarEnergy")
         {
-            sm.working = false;
-            animHead.SetBool("deadBySun", true);
+            sunAreas--;
+            sm.working = sunAreas > 0;
+            animHead.SetBool("deadBySun", !sm.working);
         }
     }
 }

@@ -215,7 +215,7 @@ public class solarRobotMovement : MonoBehaviour
                         playAudio.playSound(jump);
 
                     }
-                    if (canJump2 == true)
+                    else if (canJump2 == true)
                     {
                         rb.AddForce(new Vector3(0, jumpForce), ForceMode2D.Impulse);
                         playAudio.playSound(jump);

@@ -128,6 +128,8 @@ public class JobTests
         Assert.Equal(0.5, GameObject.Find("CableRobot").transform.position.x, 3);
         Assert.Equal(-15, GameObject.Find("body").transform.localScale.x);
 
+        // The platform moved under the ground: one jump over both layers.
+        GameObject.Find("platform").transform.localPosition = new Vector3(0.5f, -2);
         Run("space");
         Assert.Equal(10, Get<Rigidbody2D>("CableRobot").velocity.y);
         Assert.Contains("AudioManager plays jump once", output.ToString());
@@ -165,7 +167,8 @@ public class JobTests
         Assert.Equal("fadeIn", Solar.lightFade.clip.name);
         Assert.Contains("SolarRobot plays lightLoop after 0.5 s", output.ToString());
 
-        // Over the platform, on the second ground layer.
+        // Over the platform, on the second ground layer, with the ground moved under it: one jump.
+        GameObject.Find("ground").transform.localPosition = new Vector3(4.5f, -2);
         Run("space");
         Assert.Equal(10, Get<Rigidbody2D>("SolarRobot").velocity.y);
         Assert.Equal("unlit", Get<SpriteRenderer>("body1").material.name);

@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static string activeScene;
         internal static string sceneToLoad;
-        private static readonly List<(IEnumerator routine, double at)> routines = new List<(IEnumerator, double)>();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine, double at)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
         private static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
         /// <summary>Drops the loaded scene, with its coroutines, and builds the named one.</summary>
@@ -51,7 +51,7 @@ namespace UnityEngine
             foreach (var r in routines.Where(r => r.at <= Time.clock + 1e-6).ToList())
             {
                 routines.Remove(r);
-                Step(r.routine);
+                Step(r.owner, r.routine);
             }
 
             List<BoxCollider2D> boxes = objects.SelectMany(o => o.components).OfType<BoxCollider2D>().ToList();
@@ -88,11 +88,11 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a coroutine to its next yield and sets when it goes on.</summary>
-        internal static void Step(IEnumerator routine)
+        internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
             {
-                routines.Add((routine, Time.clock + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+                routines.Add((owner, routine, Time.clock + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
             }
         }
 

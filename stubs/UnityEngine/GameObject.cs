@@ -66,7 +66,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.Step(routine);
+        public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
+
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     /// <summary>
