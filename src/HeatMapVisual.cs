@@ -26,7 +26,7 @@ public class HeatMapVisual
             {
                 // Column-major index: with a height of 4, cell (2,1) is quad 9.
                 int index = x * grid.GetHeight() + y;
-                Vector3 debugQuad = new Vector3(1f, 1f) * grid.GetCellSize();
+                Vector3 quadSize = new Vector3(1f, 1f) * grid.GetCellSize();
 
                 // Divides by 100, so a value of 100 maps to u = 1; larger values go past the
                 // texture's range.
@@ -34,8 +34,8 @@ public class HeatMapVisual
                 Vector2 gridValueUV = new Vector2(gridValueNormalized, 0);
 
                 // Each quad is centred half a cell from the cell's corner position.
-                MeshUtils.AddToMeshArrays(vertices, uv, triangles, index, grid.GetWorldPosition(x, y) + debugQuad * .5f,
-                0f, debugQuad, gridValueUV, gridValueUV);        }
+                MeshUtils.AddToMeshArrays(vertices, uv, triangles, index, grid.GetWorldPosition(x, y) + quadSize * .5f,
+                0f, quadSize, gridValueUV, gridValueUV);        }
         }
         
         mesh.vertices = vertices;
